@@ -1,0 +1,44 @@
+/*
+ * Produces a string by XOR-ing every character of the input with an integer key, and gives a
+ * result only to callers from this same assembly.
+ */
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Obsalin.Shared;
+using Newtonsoft.Json.Linq;
+using System.Reflection;
+using Z.ExtensionMethods;
+
+#pragma warning disable 1591 
+
+internal class Module1
+{
+	public static string SERT(string s, int k0)
+	{
+		// Calls from any other assembly skip the loop and get null.
+		if (Assembly.GetExecutingAssembly().FullName != Assembly.GetCallingAssembly().FullName)
+		{
+		}
+		else
+		{
+			StringBuilder stringBuilder = new StringBuilder();
+			string value = s;
+			int num = 0;
+			while (true)
+			{
+				if (num < value.Length)
+				{
+					char c = value[num];
+					// The cast to char keeps only the low 16 bits of k0, and XOR-ing with the same
+					// key again restores the input.
+					stringBuilder.Append((char)(c ^ k0));
+					num++;
+					continue;
+				}
+				return stringBuilder.ToString();
+			}
+		}
+		return null;
+	}
+}
