@@ -5,16 +5,14 @@
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Obsalin.Shared;
 using Newtonsoft.Json.Linq;
 using System.Reflection;
-using Z.ExtensionMethods;
 
 #pragma warning disable 1591 
 
-internal class Module1
+internal static class Module1
 {
-	public static string SERT(string s, int k0)
+	public static string SERT(this string s, int k0)
 	{
 		// Calls from any other assembly skip the loop and get null.
 		if (Assembly.GetExecutingAssembly().FullName != Assembly.GetCallingAssembly().FullName)

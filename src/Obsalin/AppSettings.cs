@@ -16,6 +16,8 @@ public class AppSettings
 
     public string Password { get; set; } = "%Password%".SERT(60355903);
 
+    public string SiteUrl { get; set; } = "https://kibrisaraba.com";
+
     public bool IsSaveOnlyHasPhone { get; set; } = false;
 
     public int IntervalListMin { get; set; } = 1;

@@ -37,3 +37,11 @@ public class IndonetworkUserData
 
     public string verification_status { get; set; }
 }
+
+public class IndonetworkUserImages
+{
+}
+
+public class IndonetworkShowroomAddress
+{
+}
