@@ -82,10 +82,19 @@ public class PluginTests : IClassFixture<Site>
     }
 
     [Fact]
-    public async Task IsSaveOnlyHasPhone_ignores_the_user_without_phone()
+    public async Task IsSaveOnlyHasPhone_set_in_the_Setting_dialog_ignores_the_user_without_phone()
     {
         var plugin = Plugin();
-        plugin.FrmPlugin.Session.Cfg.IsSaveOnlyHasPhone = true;
+        var timer = new Timer { Interval = 100, Enabled = true };
+        timer.Tick += (s, e) =>
+        {
+            var dialog = Application.OpenForms.OfType<FrmIndonetworkCoIdSetting>().Single();
+            ((AppSettings)dialog.Controls.OfType<PropertyGrid>().Single().SelectedObject).IsSaveOnlyHasPhone = true;
+            timer.Dispose();
+            dialog.Controls.OfType<Button>().Single().PerformClick();
+        };
+        plugin.PluginForm().Show();
+        plugin.FrmPlugin.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single().PerformClick();
         var session = await Run(plugin);
         Assert.Equal(new[] { "11", "12" }, session.Results.Select(l => l.Id));
         Assert.Equal((2, 1, 1), (session.JmlInsert, session.JmlUpdate, session.JmlIgnored));

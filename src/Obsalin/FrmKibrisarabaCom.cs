@@ -23,8 +23,10 @@ namespace Obsalin
             keyword.TextChanged += (s, e) => Session.SearchKeyword = keyword.Text;
             var category = new TextBox { Text = Session.Category };
             category.TextChanged += (s, e) => Session.Category = category.Text;
+            var setting = new Button { Text = "Setting" };
+            setting.Click += (s, e) => new FrmIndonetworkCoIdSetting(Session.Cfg).ShowDialog();
             var top = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
-            top.Controls.AddRange(new Control[] { new Label { Text = "Keyword", AutoSize = true }, keyword, new Label { Text = "Category", AutoSize = true }, category });
+            top.Controls.AddRange(new Control[] { new Label { Text = "Keyword", AutoSize = true }, keyword, new Label { Text = "Category", AutoSize = true }, category, setting });
             Controls.AddRange(new Control[] { Grid, top, LblCount });
             ShowResults();
         }
