@@ -2,10 +2,7 @@
  * Produces a string by XOR-ing every character of the input with an integer key, and gives a
  * result only to callers from this same assembly.
  */
-using System.Linq;
 using System.Text;
-using System.Windows.Forms;
-using Newtonsoft.Json.Linq;
 using System.Reflection;
 
 #pragma warning disable 1591 

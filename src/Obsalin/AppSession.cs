@@ -7,7 +7,6 @@
 using Obsalin.Components;
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 
 namespace Obsalin
 {
@@ -79,7 +78,7 @@ namespace Obsalin
             SearchKeyword = "";
             // The default category comes from Module1.SERT rather than a literal, so its value is
             // only known at run time.
-            Category = global::Module1.SERT("提揣揰揳揰", 1601856401);
+            Category = Module1.SERT("提揣揰揳揰", 1601856401);
 
             TargetLimit = 10;
 

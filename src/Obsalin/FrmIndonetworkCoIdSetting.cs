@@ -1,6 +1,3 @@
-using AngleSharp.Dom;
-using Newtonsoft.Json;
-using System.Web;
 using System.Windows.Forms;
 
 namespace Obsalin
