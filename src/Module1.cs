@@ -14,26 +14,15 @@ internal static class Module1
 		// Calls from any other assembly skip the loop and get null.
 		if (Assembly.GetExecutingAssembly().FullName != Assembly.GetCallingAssembly().FullName)
 		{
+			return null;
 		}
-		else
+		StringBuilder stringBuilder = new StringBuilder();
+		foreach (char c in s)
 		{
-			StringBuilder stringBuilder = new StringBuilder();
-			string value = s;
-			int num = 0;
-			while (true)
-			{
-				if (num < value.Length)
-				{
-					char c = value[num];
-					// The cast to char keeps only the low 16 bits of k0, and XOR-ing with the same
-					// key again restores the input.
-					stringBuilder.Append((char)(c ^ k0));
-					num++;
-					continue;
-				}
-				return stringBuilder.ToString();
-			}
+			// The cast to char keeps only the low 16 bits of k0, and XOR-ing with the same
+			// key again restores the input.
+			stringBuilder.Append((char)(c ^ k0));
 		}
-		return null;
+		return stringBuilder.ToString();
 	}
 }
